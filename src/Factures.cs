@@ -342,8 +342,7 @@ namespace facturacio
             
             if (!error)
             {
-                base.actualitza();
-                return true;
+                return base.actualitza();
             }
             return false;
         }

@@ -277,9 +277,9 @@ namespace facturacio
                         break;
                 }
             }
-            // Cleared even when validation or saving failed, so pending line changes no longer
-            // force hiHaCanvis to report changes.
-            liniesCanviades = false;
+            // Cleared only once saved, so pending line changes still make hiHaCanvis report changes.
+            if (desat)
+                liniesCanviades = false;
             return desat;
         }
 
@@ -412,10 +412,10 @@ namespace facturacio
             DataRow r = ds.Tables[0].Rows[0];
             foreach (DataColumn dc in ds.Tables[0].Columns)
             {
-                // Values are compared as strings, so 1 and 1.0 in a decimal column count as a
-                // change, while null and an empty value count as equal.
-                if (r[dc, DataRowVersion.Original].ToString() !=
-                    r[dc, DataRowVersion.Current].ToString())
+                // Equal values (1 and 1.0 in a decimal column) and equal texts (null and an empty
+                // value) are no change.
+                if (!r[dc, DataRowVersion.Original].Equals(r[dc, DataRowVersion.Current]) &&
+                    r[dc, DataRowVersion.Original].ToString() != r[dc, DataRowVersion.Current].ToString())
                 { return true; }
             }
             return false;

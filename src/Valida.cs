@@ -35,16 +35,12 @@ namespace facturacio
                     {
                         if (!rutines.IsNumeric(((TextBox)Camps[i]).Text))
                         {
-                            lblError.Text = "El campo debe ser numérico";
-                            txt.Focus();
-                            txt.SelectAll();
                             camp_ok = false;
                         }
                         else
                         {
                             // IsNumeric accepts the text first, and TryParse then rejects values
-                            // out of range, for example 40000 for Int16. In that case no message
-                            // is set and the field is not focused.
+                            // out of range, for example 40000 for Int16.
                             if (Validacio[i] == typeof(Int16))
                             {
                                 Int16 n;
@@ -60,6 +56,12 @@ namespace facturacio
                                 decimal n;
                                 camp_ok = decimal.TryParse(txt.Text, out n);
                             }
+                        }
+                        if (!camp_ok)
+                        {
+                            lblError.Text = "El campo debe ser numérico";
+                            txt.Focus();
+                            txt.SelectAll();
                         }
                     }
                 }
