@@ -142,10 +142,13 @@ namespace facturacio
         }
 
         /// <summary>
-        /// Mono's grid adds an empty line when its new row is clicked; empty lines are not saved.
+        /// Mono's grid leaves the edited line uncommitted, and adds an empty line when its new row
+        /// is clicked: lines are committed and empty ones are not saved.
         /// </summary>
         protected override void btnDesa_Click(object sender, EventArgs e)
         {
+            foreach (DataRow linia in factures.ds.Tables[1].Select())
+                linia.EndEdit();
             foreach (DataRow linia in factures.ds.Tables[1].Select("codiProducte IS NULL AND nomProducte IS NULL AND quantitat IS NULL AND preu IS NULL"))
                 linia.Delete();
             base.btnDesa_Click(sender, e);

@@ -211,6 +211,8 @@ namespace facturacio
                 }
                 catch (Exception ex)
                 {
+                    // The row stays loaded, so the form can still show, save or close it.
+                    ds.Tables[0].RejectChanges();
                     MessageBox.Show(ex.ToString());
                     return false;
                 }
