@@ -32,13 +32,12 @@ namespace facturacio
             if (generaBuilder(SQL))
                 row = dt.Rows[0];
             else
-                row = dt.NewRow();
-            row = rutines.getFirstRow(_cnx, SQL);
+                dt.Rows.Add(row = dt.NewRow());
         }
             
         /// <summary>
-        /// Copies row into dt's first row by column position, so row must have dt's column order,
-        /// and dt must hold at least one row.
+        /// Copies row into dt's first row by column position, so row must have dt's column order;
+        /// getFirstRowEditable leaves dt with at least one row.
         /// </summary>
         public void setDataRow()
         {

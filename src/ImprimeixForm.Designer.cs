@@ -24,6 +24,9 @@ namespace facturacio
                 printDocument1.PrinterSettings = printDialog1.PrinterSettings;
                 printDocument1.Print();
             }
+            printDocument1.Dispose();
+            printDialog1.Dispose();
+            bmp.Dispose();
         }
         
         
@@ -38,7 +41,8 @@ namespace facturacio
             Rectangle s = Formulari.Bounds;
 
             Bitmap bmp = new Bitmap(s.Width-20, s.Height-80);
-            Graphics.FromImage(bmp).CopyFromScreen(new Point(s.Left+10, s.Top+70), Point.Empty, s.Size);
+            using (Graphics g = Graphics.FromImage(bmp))
+                g.CopyFromScreen(new Point(s.Left+10, s.Top+70), Point.Empty, s.Size);
             return bmp;
         }
     }

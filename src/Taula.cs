@@ -149,7 +149,9 @@ namespace facturacio
             }
             else
             {
-                Error.Text = "Código no existe.";
+                // validaCodi's own message is kept.
+                if (Error.Text == "")
+                    Error.Text = "Código no existe.";
                 return false;
             }
         }
@@ -178,6 +180,10 @@ namespace facturacio
             }
             catch (Exception ex)
             {
+                // The rejected row is taken out again, so the next save does not insert it twice,
+                // and the builder makes new commands, as SQLite will not rerun a failed statement.
+                ds.Tables[0].RejectChanges();
+                builder.RefreshSchema();
                 MessageBox.Show(ex.ToString());
                 return false;
             }
@@ -193,6 +199,8 @@ namespace facturacio
             }
             catch (Exception ex)
             {
+                // New commands for the next save, as in inserta.
+                builder.RefreshSchema();
                 MessageBox.Show(ex.ToString());
                 return false;
             }
@@ -211,8 +219,9 @@ namespace facturacio
                 }
                 catch (Exception ex)
                 {
-                    // The row stays loaded, so the form can still show, save or close it.
+                    // The row stays loaded, so the form can still show, save, close or delete it.
                     ds.Tables[0].RejectChanges();
+                    builder.RefreshSchema();
                     MessageBox.Show(ex.ToString());
                     return false;
                 }

@@ -31,6 +31,7 @@ namespace facturacio
                             rutines.esborraCamps(Formulari);       //ja que si no l'esborrem aniria llegint un element rera l'altre
 
                         Error.Text = "";
+                        Codi.CausesValidation = true;
                         // In "C", every field is locked except Codi, which is typed to look up a
                         // record.
                         rutines.activaCamps(this.Formulari, false);

@@ -24,6 +24,7 @@ namespace facturacio
             altaClient(form, "Ana", "08500");
             altaClient(form, "Pau", "08001");
             Assert.Equal(2L, Entorn.valor("SELECT COUNT(*) FROM clients"));
+            Assert.True(form.Codi.CausesValidation);
 
             Entorn.consulta(form, "2", form.Nom);
             Assert.Equal("M", form.clients.getModus());
@@ -40,7 +41,7 @@ namespace facturacio
 
             Entorn.consulta(form, "1", form.Nom);
             Assert.Equal("C", form.clients.getModus());
-            Assert.Equal("Código no existe.", form.Error.Text);
+            Assert.Equal("Código inexistente", form.Error.Text);
             form.Dispose();
         }
 

@@ -118,13 +118,14 @@ namespace facturacio
             Entorn.consulta(clients, "1", clients.Nom);
             Entorn.respon(DialogResult.Yes, () => clients.btnEsborra.PerformClick());
             Assert.Equal(1L, Entorn.valor("SELECT COUNT(*) FROM clients"));
-            Entorn.respon(DialogResult.Yes, () => clients.Close());
 
             FormFactures form = consulta58();
             Entorn.respon(DialogResult.Yes, () => form.btnEsborra.PerformClick());
             Assert.True(form.IsDisposed);
             Assert.Equal(0L, Entorn.valor("SELECT COUNT(*) FROM factures"));
             Assert.Equal(0L, Entorn.valor("SELECT COUNT(*) FROM factures_linies"));
+            Assert.Equal(new[] { "ATENCIÓN" }, Entorn.respon(DialogResult.Yes, () => clients.btnEsborra.PerformClick()));
+            Assert.Equal(0L, Entorn.valor("SELECT COUNT(*) FROM clients"));
         }
 
         [Fact]
@@ -174,13 +175,23 @@ namespace facturacio
         public void CapçaleraQueNoEsPotDesar_NoEsDonaPerDesada()
         {
             dadesInicials();
-            novaFactura().btnDesa.PerformClick();
-            FormFactures form = consulta58();
+            FormFactures form = novaFactura();
+            form.CodiClient.Text = "99";
+            Entorn.respon(DialogResult.OK, () => form.btnDesa.PerformClick());
+            Assert.False(form.IsDisposed);
+            form.CodiClient.Text = "1";
+            Assert.Empty(Entorn.respon(DialogResult.OK, () => form.btnDesa.PerformClick()));
+            Assert.True(form.IsDisposed);
+
+            form = consulta58();
             form.CodiClient.Text = "99";
             Entorn.respon(DialogResult.OK, () => form.btnDesa.PerformClick());
             Assert.False(form.IsDisposed);
             Assert.Equal(1, Entorn.valor("SELECT codiClient FROM factures WHERE numero=58"));
-            Entorn.respon(DialogResult.Yes, () => form.Close());
+            Entorn.executa("INSERT INTO clients (codi, nom) VALUES (2, 'Pau')");
+            form.CodiClient.Text = "2";
+            Assert.Empty(Entorn.respon(DialogResult.OK, () => form.btnDesa.PerformClick()));
+            Assert.Equal(2, Entorn.valor("SELECT codiClient FROM factures WHERE numero=58"));
         }
     }
 }
