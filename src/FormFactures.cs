@@ -35,9 +35,7 @@ namespace facturacio
         {
             SQLiteCommand cmd = new SQLiteCommand(sql, connexio.cnx);
             cmd.Parameters.AddWithValue("@codi", codi);
-            DataTable dt = new DataTable();
-            new SQLiteDataAdapter(cmd).Fill(dt);
-            return dt.Rows.Count > 0 ? dt.Rows[0] : dt.NewRow();
+            return rutines.getFirstRow(cmd);
         }
 
         static decimal import(object valor)

@@ -24,8 +24,13 @@ namespace facturacio
         /// </summary>
         public static DataRow getFirstRow(SQLiteConnection cnx, string sql)
         {
+            return getFirstRow(new SQLiteCommand(sql, cnx));
+        }
+
+        public static DataRow getFirstRow(SQLiteCommand cmd)
+        {
             DataTable dt = new DataTable();
-            new SQLiteDataAdapter(sql, cnx).Fill(dt);
+            new SQLiteDataAdapter(cmd).Fill(dt);
             return dt.Rows.Count > 0 ? dt.Rows[0] : dt.NewRow();
         }
 
