@@ -35,14 +35,14 @@ class Connexio
     public Connexio(SplashScreen SplashScreen = null, string database = null)
     {
         Error = false;
-        string readerconnectionstring = "Version=3;";
+        string connectionString = "Version=3;";
         // Without a database argument, the file lives under the user's ApplicationData folder.
         if (string.IsNullOrEmpty(database))
-            readerconnectionstring = readerconnectionstring + "Data Source=" + Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNETIX Facturación\\facturacio.db;";
+            connectionString = connectionString + "Data Source=" + Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\EVNETIX Facturación\\facturacio.db;";
         else
-            readerconnectionstring = readerconnectionstring + "Data Source=" + database;
+            connectionString = connectionString + "Data Source=" + database;
         try{
-            _cnx = new SQLiteConnection(readerconnectionstring);
+            _cnx = new SQLiteConnection(connectionString);
             _cnx.Open();
             // SQLite leaves foreign key checks off unless they are enabled on the open connection.
             new SQLiteCommand("PRAGMA foreign_keys=ON", _cnx).ExecuteNonQuery();
