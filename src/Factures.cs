@@ -50,7 +50,7 @@ namespace facturacio
             percentatgeIVA = ds.Tables[0].Rows[0].Field<decimal>("percentatgeIVA");
             // tipusIRPF is stored as the combo's index, so the combo's item order must match the
             // stored values.
-            tipusIRPF.SelectedIndex = ds.Tables[0].Rows[0].Field<short>("tipusIRPF"); ;
+            tipusIRPF.SelectedIndex = ds.Tables[0].Rows[0].Field<short>("tipusIRPF");
             percentatgeIRPF = ds.Tables[0].Rows[0].Field<decimal>("percentatgeIRPF");
             ImportIVA.Text = String.Format( "{0:#,##0.00}",ds.Tables[0].Rows[0]["importIVA"]);
             ImportIRPF.Text = String.Format("{0:#,##0.00}", ds.Tables[0].Rows[0]["importIRPF"]);
@@ -88,7 +88,7 @@ namespace facturacio
             row["codiClient"] = CodiClient.Text;
             row["data"] = Data.Value.Date;
             row["status"] = "";
-            row["importNet"] = rutines.convertToDecimal(Convert.ToString(ImportNet.Text));
+            row["importNet"] = rutines.convertToDecimal(ImportNet.Text);
             row["tipusIVA"] = tipusIVA.SelectedValue;
             row["percentatgeIVA"] = percentatgeIVA;
             // Stored as an index so that ompleTextBox can restore it with SelectedIndex.
@@ -144,7 +144,7 @@ namespace facturacio
             if (FormaPagament.SelectedValue == null)
                 ds.Tables[0].Rows[0]["codiFormaPagament"] = 0;
             else
-                ds.Tables[0].Rows[0]["codiFormaPagament"] = FormaPagament.SelectedValue; ;
+                ds.Tables[0].Rows[0]["codiFormaPagament"] = FormaPagament.SelectedValue;
             ds.Tables[0].Rows[0]["nomFormaPagament"] = FormaPagament.Text;
         }
 

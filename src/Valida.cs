@@ -33,7 +33,7 @@ namespace facturacio
                         Validacio[i] == typeof(int) ||
                         Validacio[i] == typeof(decimal))
                     {
-                        if (!rutines.IsNumeric(((TextBox)Camps[i]).Text))
+                        if (!rutines.IsNumeric(txt.Text))
                         {
                             camp_ok = false;
                         }
