@@ -14,8 +14,8 @@ namespace facturacio
         {
             InitializeComponent();
             SQLiteConnection cnx = new Connexio().cnx;
-            ompleLlista(TipusIVA, cnx, "SELECT * FROM tipusIVA");
-            ompleLlista(FormaPagament, cnx, "SELECT * FROM formesPagament");
+            rutines.ompleLlista(TipusIVA, cnx, "SELECT * FROM tipusIVA");
+            rutines.ompleLlista(FormaPagament, cnx, "SELECT * FROM formesPagament");
             dades = new Dades(cnx);
             dades.getFirstRowEditable("SELECT * FROM parametres WHERE codi=1");
             Empresa.Text = dades.row[0].ToString();
@@ -24,18 +24,6 @@ namespace facturacio
             ExemptIRPF.Checked = dades.row.Field<bool>("exemptIRPF");
             TipusIVA.SelectedValue = dades.row["tipusIVA"].ToString();
             FormaPagament.SelectedValue = dades.row["formaPagament"].ToString();
-        }
-
-        /// <summary>
-        /// Binds a list of codes and names; the codes are read as strings.
-        /// </summary>
-        internal static void ompleLlista(ListControl llista, SQLiteConnection cnx, string sql)
-        {
-            DataTable dt = new DataTable();
-            new SQLiteDataAdapter(sql, cnx).Fill(dt);
-            llista.DisplayMember = "nom";
-            llista.ValueMember = "codi";
-            llista.DataSource = dt;
         }
 
         void btnDesa_Click(object sender, EventArgs e)

@@ -25,8 +25,8 @@ namespace facturacio
                 SQL2where = "SELECT * FROM factures_linies WHERE numero=",
                 SQL2top1 = "SELECT * FROM factures_linies WHERE 0"
             };
-            FormConfiguracio.ompleLlista(tipusIVA, connexio.cnx, "SELECT * FROM tipusIVA");
-            FormConfiguracio.ompleLlista(FormaPagament, connexio.cnx, "SELECT * FROM formesPagament");
+            rutines.ompleLlista(tipusIVA, connexio.cnx, "SELECT * FROM tipusIVA");
+            rutines.ompleLlista(FormaPagament, connexio.cnx, "SELECT * FROM formesPagament");
             Grid.DoubleBuffered(true);
             uneix(factures);
         }

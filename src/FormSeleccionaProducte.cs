@@ -8,7 +8,7 @@ namespace facturacio
         public FormSeleccionaProducte(SQLiteConnection cnx)
         {
             InitializeComponent();
-            FormConfiguracio.ompleLlista(Llista, cnx, "SELECT * FROM productes");
+            rutines.ompleLlista(Llista, cnx, "SELECT * FROM productes");
         }
 
         internal object Producte

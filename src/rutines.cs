@@ -40,6 +40,18 @@ namespace facturacio
                 return dr.Read();
         }
 
+        /// <summary>
+        /// Binds a list of codes and names; the codes are read as strings.
+        /// </summary>
+        public static void ompleLlista(ListControl llista, SQLiteConnection cnx, string sql)
+        {
+            DataTable dt = new DataTable();
+            new SQLiteDataAdapter(sql, cnx).Fill(dt);
+            llista.DisplayMember = "nom";
+            llista.ValueMember = "codi";
+            llista.DataSource = dt;
+        }
+
         public static void esborraCamps(Control pare)
         {
             foreach (Control c in pare.Controls)
